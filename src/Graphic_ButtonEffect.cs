@@ -23,8 +23,8 @@ public class Graphic_ButtonEffect : MonoBehaviour, IPointerDownHandler, IPointer
     {
       m_Transform     = transform;
       m_Button        =  GetComponent<Button>();
-      _EnterScale     = new Vector3(_ScaleX ? 1 + (ishalf ? 0.05f : 0.1f) : 1, _ScaleY ? 1 + (ishalf ? 0.05f : 0.1f) : 0, 0);
-      _DownScale      = new Vector3(_ScaleX ? 1 - (ishalf ? 0.05f : 0.1f) : 1, _ScaleY ? 1 - (ishalf ? 0.05f : 0.1f) : 0, 0);
+      _EnterScale     = new Vector3(_ScaleX ? 1 + (ishalf ? 0.05f : 0.1f) : 1, _ScaleY ? 1 + (ishalf ? 0.05f : 0.1f) : 1, 0);
+      _DownScale      = new Vector3(_ScaleX ? 1 - (ishalf ? 0.05f : 0.1f) : 1, _ScaleY ? 1 - (ishalf ? 0.05f : 0.1f) : 1, 0);
     }
 
     public void OnPointerEnter(PointerEventData eventData)

@@ -251,6 +251,9 @@ public class MasterLauncher : MonoBehaviour
         
         _versionData = json;
 
+        for (int i = 0; i < Math.Min(_gameBtnList.Length, json.targetlist.Length); i++)
+          _gameBtnList[i].OnUpdateButton(json.targetlist[i].gametype);
+
         if (float.Parse(Application.version) < json.ver)
         {
           Application.OpenURL(_versionData.updatepage);
@@ -370,6 +373,7 @@ public class MasterLauncher : MonoBehaviour
     private void AddUIEvents()
     {
       dragPanel.OnDragFunc = () => { window?.Form1_MouseDown(); };
+      foreach (var gameBtn in _gameBtnList) gameBtn.OnClickAction = OnClickGame;
 
       closeBtn.onClick   .AddListener(() => { Application.Quit(); });
       minimizeBtn.onClick.AddListener(() => { window.OnMinimizeButtonClick(); });

@@ -1,0 +1,85 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using UnityEngine.UI;
+using Xunit;
+
+public class LauncherTests
+{
+  // A fresh launcher folder: the player, the scripts and their libraries, as the example's build leaves them.
+  static string NewLauncher() => Demo.CopyOf(DemoServer.Root + "/example/bin/Debug/net48", SearchOption.TopDirectoryOnly);
+
+  static Process Launch(string folder, string url, string argument = "-accesscode&1001&-membercode&42&-gametype&4")
+  {
+    return Demo.Start(Path.Combine(folder, "MasterLauncher"), argument, folder, url);
+  }
+
+  [Fact]
+  public void GoodArgumentDownloadsTheGameAndStartsIt()
+  {
+    using (var server = new DemoServer())
+    {
+      string launcher = NewLauncher(), files = server.Data + "/files";
+      Directory.CreateDirectory(launcher + "/4");
+      File.Copy(files + "/4/readme.txt", launcher + "/4/readme.txt");
+      File.WriteAllText(launcher + "/4/old.txt", "stale");
+      File.WriteAllLines(launcher + "/LauncherConfig_4", new[] { "4/readme.txt,x,1", "4/old.txt,x,5", "../outside.txt,x,1" });
+      File.WriteAllText(launcher + "/../outside.txt", "not the launcher's");
+
+      Assert.Contains("[Game] started with 1001 42", Demo.Read(Launch(launcher, server.Url)));
+      foreach (string file in Directory.GetFiles(files + "/4", "*", SearchOption.AllDirectories))
+        Assert.Equal(File.ReadAllBytes(file), File.ReadAllBytes(launcher + file.Substring(files.Length)));
+      Assert.False(File.Exists(launcher + "/4/old.txt"));
+      Assert.True(File.Exists(launcher + "/../outside.txt"));
+      Assert.Contains("4/cards/deck.txt,", File.ReadAllText(launcher + "/LauncherConfig_4"));
+      Assert.DoesNotContain("GET /files/4/readme.txt", server.Log);
+      Assert.Contains("POST /launcher/notice launcher=1", server.Log);
+      Assert.Contains("GET /files/banner.png", server.Log);
+    }
+  }
+
+  [Fact]
+  public void MissingOrGarbledArgumentQuits()
+  {
+    foreach (string argument in new[] { "", "-accesscode&x&-membercode&42&-gametype&4" })
+      Assert.Contains("[MessageBox] 홈페이지에서 실행해야 합니다.", Demo.Read(Launch(NewLauncher(), null, argument)));
+  }
+
+  [Fact]
+  public void NewerVersionOpensTheUpdatePageAndQuits()
+  {
+    using (var server = new DemoServer(data => File.WriteAllText(data + "/version.json", File.ReadAllText(data + "/version.json").Replace("1.0", "1.5"))))
+    {
+      string launcher = NewLauncher();
+      Assert.Contains("[OpenURL] http://localhost:8080/update", Demo.Read(Launch(launcher, server.Url)));
+      Assert.False(Directory.Exists(launcher + "/4"));
+    }
+  }
+
+  [Fact]
+  public void UnreachableServerShowsTheErrorSymbolAndASecondLauncherQuits()
+  {
+    var first = Launch(NewLauncher(), $"http://127.0.0.1:{DemoServer.FreePort()}/");
+    try
+    {
+      Assert.Contains("[MessageBox] NETWORK_ERROR", Demo.Read(first, "NETWORK_ERROR"));
+      Assert.Contains("[MessageBox] 런처가 이미 실행중입니다.", Demo.Read(Launch(NewLauncher(), null)));
+    }
+    finally { first.Kill(); }
+  }
+
+  [Fact]
+  public void GameButtonsOpenWithTheVersionDataAndAskForLogin()
+  {
+    using (var server = new DemoServer())
+    {
+      Environment.SetEnvironmentVariable("LAUNCHER_URL", server.Url);
+      var buttons = Program.LoadScene()._gameBtnList.Select(b => b.GetComponent<Button>()).ToArray();
+      Demo.Frames(10, () => buttons.All(b => b.interactable));
+
+      Assert.All(buttons, b => Assert.True(b.interactable));
+      Assert.Contains("[MessageBox] 올바른 로그인 정보가 아닙니다.", Demo.Printed(buttons[0].onClick.Invoke));
+    }
+  }
+}
