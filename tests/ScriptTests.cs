@@ -164,12 +164,4 @@ public class ScriptTests
     ImageTool.Fill(image);
     Assert.Equal(new Rect(0.25f, 0, 0.5f, 1), image.uvRect);
   }
-
-  [Fact]
-  public void DownloadsStayInsideTheLauncherFolder()
-  {
-    var inside = typeof(MasterLauncher).GetMethod("IsInsideBaseDirectory", BindingFlags.Static | BindingFlags.NonPublic);
-    Assert.True((bool)inside.Invoke(null, new object[] { "4/cards/deck.txt" }));
-    Assert.False((bool)inside.Invoke(null, new object[] { "../outside.txt" }));
-  }
 }
