@@ -27,6 +27,7 @@ static class Program
       string path = context.Request.Url.AbsolutePath.TrimStart('/');
       var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
       Console.WriteLine($"{context.Request.HttpMethod} /{path} {form}");
+      string notice = Path.Combine(data, $"notice_{form["launcher"]}.json");
       byte[] body = null;
 
       if (path == "launcher/version")
@@ -35,11 +36,11 @@ static class Program
         version["downloaddomain"] = prefix + "files/";
         body = Encoding.UTF8.GetBytes(version.ToString());
       }
-      else if (path == "launcher/notice" && File.Exists(Path.Combine(data, $"notice_{form["launcher"]}.json")))
+      else if (path == "launcher/notice" && File.Exists(notice))
       {
-        var notice = JObject.Parse(File.ReadAllText(Path.Combine(data, $"notice_{form["launcher"]}.json")));
-        notice["banner"] = prefix + "files/" + notice["banner"];
-        body = Encoding.UTF8.GetBytes(notice.ToString());
+        var json = JObject.Parse(File.ReadAllText(notice));
+        json["banner"] = prefix + "files/" + json["banner"];
+        body = Encoding.UTF8.GetBytes(json.ToString());
       }
       else if (path == "launcher/downloadpath")
       {
