@@ -160,7 +160,7 @@ public class MasterLauncher : MonoBehaviour
 
     private List<string> _downloadedConfig = new List<string>();
   
-    private bool _dataFileDownloadComplete;
+    private bool _dataFileDownloadComplete, _dataFileDownloadFailed;
 
 
     private void OnEnable()  { window?.SetWindowSize(1280, 720, true); }
@@ -219,8 +219,10 @@ public class MasterLauncher : MonoBehaviour
         {
           Process.Start(new ProcessStartInfo() { UseShellExecute = true, 
                                                       FileName = Constant.GetDirectory + "\\" + Constant.ProjectName + ".exe",
+                                                     Arguments = string.Join(" ", Environment.GetCommandLineArgs().Skip(1).Select(a => "\"" + a + "\"")),
                                            WorkingDirectory = Environment.CurrentDirectory,
                                                         Verb = "runas", CreateNoWindow = true });
+          Application.Quit();
         }
         catch { }
       }
@@ -489,6 +491,7 @@ public class MasterLauncher : MonoBehaviour
           {
             yield return null;
           }
+          if(_dataFileDownloadFailed) { OnFailConnect(eErrorSymbol.NETWORK_ERROR); yield break; }
 
           currentSize += file.size;
 
@@ -569,6 +572,7 @@ public class MasterLauncher : MonoBehaviour
 
     private void OnDownloadAsyncComplete(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
     {
+      _dataFileDownloadFailed   = e.Error != null || e.Cancelled;
       _dataFileDownloadComplete = true;
     }
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -81,5 +83,20 @@ public class LauncherTests
       Assert.All(buttons, b => Assert.True(b.interactable));
       Assert.Contains("[MessageBox] 올바른 로그인 정보가 아닙니다.", Demo.Printed(buttons[0].onClick.Invoke));
     }
+  }
+
+  [Fact]
+  public void FailedDownloadShowsTheErrorAndSavesNoConfig()
+  {
+    string url = $"http://127.0.0.1:{DemoServer.FreePort()}/", config = AppDomain.CurrentDomain.BaseDirectory + "/LauncherConfig_7";
+    Environment.SetEnvironmentVariable("LAUNCHER_URL", url);
+    var launcher = Program.LoadScene();
+    Demo.Frames(1);
+    typeof(MasterLauncher).GetField("_versionData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(launcher, new JsonVersion { downloaddomain = url, targetGameType = 7 });
+    var files = new[] { new JsonDownloadSet { filepath = "7/a.txt", hash = "x", size = 1 } };
+    var download = (IEnumerator)typeof(MasterLauncher).GetMethod("DownloadRoutine", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(launcher, new object[] { files });
+
+    Assert.Contains("[MessageBox] NETWORK_ERROR", Demo.Printed(() => { launcher.StartCoroutine(download); Demo.Frames(5, () => File.Exists(config)); }));
+    Assert.False(File.Exists(config));
   }
 }
