@@ -1,9 +1,9 @@
 using System;
 using System.Collections;
-using System.Reflection;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine.UI;
 using Xunit;
 
@@ -92,7 +92,7 @@ public class LauncherTests
     Environment.SetEnvironmentVariable("LAUNCHER_URL", url);
     var launcher = Program.LoadScene();
     Demo.Frames(1);
-    typeof(MasterLauncher).GetField("_versionData", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(launcher, new JsonVersion { downloaddomain = url, targetGameType = 7 });
+    ScriptTests.Set(launcher, "_versionData", new JsonVersion { downloaddomain = url, targetGameType = 7 });
     var files = new[] { new JsonDownloadSet { filepath = "7/a.txt", hash = "x", size = 1 } };
     var download = (IEnumerator)typeof(MasterLauncher).GetMethod("DownloadRoutine", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(launcher, new object[] { files });
 

@@ -11,7 +11,7 @@ using Xunit;
 
 public class ScriptTests
 {
-  static void Set(object target, string field, object value)
+  internal static void Set(object target, string field, object value)
   {
     target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
   }
