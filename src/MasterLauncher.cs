@@ -174,7 +174,7 @@ public class MasterLauncher : MonoBehaviour
 
       InitializeWindow();
 
-      CheckDuplicatedExcution();
+      CheckDuplicatedExecution();
       SetAdministrator();
 
       if(ReadArguments()) window?.SetWindowSize(1280, 720, true);
@@ -191,13 +191,13 @@ public class MasterLauncher : MonoBehaviour
       {
         TestLog("Init 1, InitializeWindow");
 
-        var e = Screen.currentResolution;
+        var resolution = Screen.currentResolution;
         window = new Window();
 
-        window.Initialize(e.width, e.height);
+        window.Initialize(resolution.width, resolution.height);
       }
 
-      void CheckDuplicatedExcution()
+      void CheckDuplicatedExecution()
       {
         TestLog("Chekc 2, CheckDuplicatedExcution");
 
@@ -229,8 +229,8 @@ public class MasterLauncher : MonoBehaviour
 
       bool IsAdministrator()
       {
-        WindowsIdentity e = WindowsIdentity.GetCurrent();
-        return e != null && new WindowsPrincipal(e).IsInRole(WindowsBuiltInRole.Administrator);
+        WindowsIdentity identity = WindowsIdentity.GetCurrent();
+        return identity != null && new WindowsPrincipal(identity).IsInRole(WindowsBuiltInRole.Administrator);
       }
     }
 
@@ -245,7 +245,7 @@ public class MasterLauncher : MonoBehaviour
     {
       TestLog("Check 4, VersionCheckProcess");
 
-      TR.Send(new NetworkWebApi(Constant.GetURL + "launcher/version").AddField("launcher", 0).SendPosWebRequest(),
+      TR.Send(new NetworkWebApi(Constant.GetURL + "launcher/version").AddField("launcher", 0).SendPostWebRequest(),
       (data) => 
       {
         var json = TR.TryParseJObject<JsonVersion>(data);
@@ -262,19 +262,19 @@ public class MasterLauncher : MonoBehaviour
           Constant.Quit();
         }
 
-        verCehck = true;
+        verCheck = true;
         AllAPIDoneCheck();
       }, OnFailConnect);
     }
 
-    private bool verCehck, notiCheck;
+    private bool verCheck, notiCheck;
     private string notiURL;
 
     private void UpdateNoticeList()
     {
       TestLog("Check 5, UpdateNoticeList");
 
-      TR.Send(new NetworkWebApi(Constant.GetURL + "launcher/notice").AddField("launcher", _launcherCode).SendPosWebRequest(),
+      TR.Send(new NetworkWebApi(Constant.GetURL + "launcher/notice").AddField("launcher", _launcherCode).SendPostWebRequest(),
       (data) => 
       {
         var json = TR.TryParseJObject<JsonNotice>(data);
@@ -290,9 +290,9 @@ public class MasterLauncher : MonoBehaviour
    
     private void AllAPIDoneCheck()
     {
-      TestLog("Check /// Noti :" + notiCheck.ToString() + ", Ver : " +  verCehck.ToString());
+      TestLog("Check /// Noti :" + notiCheck.ToString() + ", Ver : " +  verCheck.ToString());
 
-      if(verCehck && notiCheck)
+      if(verCheck && notiCheck)
       {
         StartCoroutine(AllAPIDone());
       }
@@ -398,7 +398,7 @@ public class MasterLauncher : MonoBehaviour
     private void LoginAndDownload(int gameType)
     {
 
-      TR.Send(new NetworkWebApi(Constant.GetURL + "launcher/downloadpath").AddField("gametype", gameType).SendPosWebRequest(),
+      TR.Send(new NetworkWebApi(Constant.GetURL + "launcher/downloadpath").AddField("gametype", gameType).SendPostWebRequest(),
         (data) =>
         {
           _versionData.targetGameType = gameType;
@@ -469,8 +469,8 @@ public class MasterLauncher : MonoBehaviour
         foreach(var file in downloadList)
         {
           string filePath = string.Empty;
-          int I = file.filepath.LastIndexOf('/');
-          if(I != -1) filePath = file.filepath.Substring(0, I);
+          int lastSlash = file.filepath.LastIndexOf('/');
+          if(lastSlash != -1) filePath = file.filepath.Substring(0, lastSlash);
 
             Debug.Log(file.filepath);
             Debug.Log(Constant.GetDirectory + filePath);
@@ -539,10 +539,10 @@ public class MasterLauncher : MonoBehaviour
       Dictionary<string, string> localFile = new Dictionary<string, string>();
       localFile.Clear();
 
-      string configDir = $"{Constant.GetDirectory}{Constant.ConfigName}_{gameType.ToString()}";
-      if(!File.Exists(configDir)) return localFile;
+      string configPath = $"{Constant.GetDirectory}{Constant.ConfigName}_{gameType.ToString()}";
+      if(!File.Exists(configPath)) return localFile;
 
-      FileStream   fileStream   = new FileStream      (configDir, FileMode.Open);
+      FileStream   fileStream   = new FileStream      (configPath, FileMode.Open);
       StreamReader streamReader = new StreamReader    (fileStream);
 
       while(!streamReader.EndOfStream)
@@ -621,11 +621,11 @@ public class MasterLauncher : MonoBehaviour
       string targetPath = Constant.GetDirectory + findData.target;
       targetPath = targetPath.Replace("\\\\", "/").Replace("//", "/");
 
-      string proccessName = targetPath.Split('/').Last().Replace(".exe", "");
+      string processName = targetPath.Split('/').Last().Replace(".exe", "");
 
       TestLog(targetPath);
 
-      if (Process.GetProcessesByName(proccessName).Length >= 1)
+      if (Process.GetProcessesByName(processName).Length >= 1)
       {
           if (window != null)
           {

@@ -21,7 +21,7 @@ namespace BELROREL.Network
       return this;
     }
 
-    public UnityWebRequestAsyncOperation SendPosWebRequest()
+    public UnityWebRequestAsyncOperation SendPostWebRequest()
     {
       return UnityWebRequest.Post(_url, _form).SendWebRequest();
     }
