@@ -290,7 +290,7 @@ public class MasterLauncher : MonoBehaviour
    
     private void AllAPIDoneCheck()
     {
-      TestLog("Check /// Noti :" + notiCheck.ToString() + ", Ver : " +  verCheck.ToString());
+      TestLog("Check /// Noti :" + notiCheck + ", Ver : " +  verCheck);
 
       if(verCheck && notiCheck)
       {
@@ -299,8 +299,7 @@ public class MasterLauncher : MonoBehaviour
 
       IEnumerator AllAPIDone()
       {
-        ImageTool it = new ImageTool();
-        yield return it.LoadSprite(backImg, notiURL);
+        yield return new ImageTool().LoadSprite(backImg, notiURL);
         banner.LoadBannerProcess(notiURL);
 
         yield return new WaitForSeconds(1f);
@@ -458,7 +457,7 @@ public class MasterLauncher : MonoBehaviour
           }
         }
 
-        //remOVE FILES TO
+        //remove files
         foreach(var e in localFiles)
         {
           if(!IsInsideBaseDirectory(e.Key)) continue;
@@ -537,9 +536,8 @@ public class MasterLauncher : MonoBehaviour
     private Dictionary<string, string> LoadDownloadConfig(int gameType)
     {
       Dictionary<string, string> localFile = new Dictionary<string, string>();
-      localFile.Clear();
 
-      string configPath = $"{Constant.GetDirectory}{Constant.ConfigName}_{gameType.ToString()}";
+      string configPath = $"{Constant.GetDirectory}{Constant.ConfigName}_{gameType}";
       if(!File.Exists(configPath)) return localFile;
 
       FileStream   fileStream   = new FileStream      (configPath, FileMode.Open);
@@ -547,7 +545,7 @@ public class MasterLauncher : MonoBehaviour
 
       while(!streamReader.EndOfStream)
       {
-        var buffer = streamReader.ReadLine().Split(new []{','});
+        var buffer = streamReader.ReadLine().Split(',');
         if(buffer.Length < 2 || buffer.Length > 3) { break; }
 
         localFile.Add(buffer[0], buffer[1]);
@@ -561,7 +559,7 @@ public class MasterLauncher : MonoBehaviour
 
     private void SaveDownloadConfig(int gameType)
     {
-      StreamWriter writer = new StreamWriter( new FileStream(Constant.GetDirectory + Constant.ConfigName + "_" + gameType.ToString(), FileMode.Create, FileAccess.Write)
+      StreamWriter writer = new StreamWriter( new FileStream(Constant.GetDirectory + Constant.ConfigName + "_" + gameType, FileMode.Create, FileAccess.Write)
                                               , Encoding.Unicode);
       foreach(string value in _downloadedConfig)
       {

@@ -8,8 +8,6 @@ public class UI_Banner : MonoBehaviour
 
     public void LoadBannerProcess(string domain)
     {
-        ImageTool it = new ImageTool();
-
-        StartCoroutine(it.LoadSprite(_bannerImage, domain, _emptySprite));
+        StartCoroutine(new ImageTool().LoadSprite(_bannerImage, domain, _emptySprite));
     }
 }
