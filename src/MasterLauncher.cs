@@ -467,15 +467,15 @@ public class MasterLauncher : MonoBehaviour
         //Download file
         foreach(var file in downloadList)
         {
-          string filePath = string.Empty;
+          string directoryPath = string.Empty;
           int lastSlash = file.filepath.LastIndexOf('/');
-          if(lastSlash != -1) filePath = file.filepath.Substring(0, lastSlash);
+          if(lastSlash != -1) directoryPath = file.filepath.Substring(0, lastSlash);
 
             Debug.Log(file.filepath);
-            Debug.Log(Constant.GetDirectory + filePath);
-          if(!Directory.Exists(Constant.GetDirectory + filePath))
+            Debug.Log(Constant.GetDirectory + directoryPath);
+          if(!Directory.Exists(Constant.GetDirectory + directoryPath))
           {
-            Directory.CreateDirectory(Constant.GetDirectory + filePath);
+            Directory.CreateDirectory(Constant.GetDirectory + directoryPath);
           }
 
           Uri url = new Uri(_versionData.downloaddomain + file.filepath);
